@@ -45,7 +45,7 @@ public class MapScreen : MonoBehaviour {
 		if(GUI.Button(new Rect(x,y, w, h),""))
 		{
 			
-			if((curmonth==Global.lic2)||(curmonth==Global.lic2+1))
+			if((curmonth==Global.lic2)||((curmonth+10)%12+1==Global.lic2))
 			{
 				if(Global.SFX==0){
 					check.Play();
@@ -85,7 +85,7 @@ public class MapScreen : MonoBehaviour {
 		if(GUI.Button(new Rect(x,y, w, h),""))
 		{
 			
-			if((curmonth==Global.lic3)||(curmonth==Global.lic3+1))
+			if((curmonth==Global.lic3)||((curmonth+10)%12+1==Global.lic3))
 			{
 				
 				if(Global.SFX==0){
@@ -127,7 +127,7 @@ public class MapScreen : MonoBehaviour {
 		if(GUI.Button(new Rect(x,y, w, h),""))
 		{
 			
-			if((curmonth==Global.lic4)||(curmonth==Global.lic4+1))
+			if((curmonth==Global.lic4)||((curmonth+10)%12+1==Global.lic4))
 			{
 				if(Global.SFX==0){
 				check.Play();
@@ -206,7 +206,7 @@ public class MapScreen : MonoBehaviour {
 			
 		}
 		
-		if((curmonth==Global.lic4)||(curmonth==Global.lic4+1))
+		if((curmonth==Global.lic4)||((curmonth+10)%12+1==Global.lic4))
 		{
 			if(Global.LANGUAGE==2){
 				GameObject.Find("a3e").GetComponent<GUITexture>().enabled=true;
@@ -217,7 +217,7 @@ public class MapScreen : MonoBehaviour {
 			}
 			
 		}
-		if((curmonth==Global.lic3)||(curmonth==Global.lic3+1))
+		if((curmonth==Global.lic3)||((curmonth+10)%12+1==Global.lic3))
 		{
 			if(Global.LANGUAGE==2){
 				GameObject.Find("a2e").GetComponent<GUITexture>().enabled=true;
@@ -228,7 +228,7 @@ public class MapScreen : MonoBehaviour {
 			}
 			
 		}
-		if((curmonth==Global.lic2)||(curmonth==Global.lic2+1))
+		if((curmonth==Global.lic2)||((curmonth+10)%12+1==Global.lic2))
 		{
 			if(Global.LANGUAGE==2){
 				GameObject.Find("a1e").GetComponent<GUITexture>().enabled=true;
