@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts each test from a fresh game: Global unset and the store unpaid. Scenes are laid out and
+/// Starts each test from a fresh game: Global unset, the store unpaid and chance seeded. Scenes are laid out and
 /// driven through the example, as the program joins them.
 /// </summary>
 public abstract class SceneTest {
@@ -18,6 +18,7 @@ public abstract class SceneTest {
 			field.SetValue(null, field.FieldType == typeof(string) ? null : Convert.ChangeType(0, field.FieldType));
 		}
 		GoogleIAB.AnswerPaid(false);
+		UnityEngine.Random.InitState(1);
 	}
 
 	protected void Open(string scene) => Host.Open(scene, output);
