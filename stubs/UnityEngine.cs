@@ -123,6 +123,7 @@ namespace UnityEngine {
 		}
 	}
 
+	// Positions and angles are the world's: a child keeps its own and does not follow its parent.
 	public class Transform : Component {
 		Vector3 angles;
 		Transform parentTransform;
