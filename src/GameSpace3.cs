@@ -111,6 +111,7 @@ public class GameSpace3 : MonoBehaviour {
 
          // The z range is moved by dz only while the x strip is filled, and restored right after.
          z1 = z1+dz;  
+         z2 = z2+dz;
 
          if (Mathf.Abs(dz) > Mathf.Abs(dx)  && dz < 0) {
             InitiateObj(2);
@@ -119,7 +120,6 @@ public class GameSpace3 : MonoBehaviour {
             InitiateObj(0);
          }  
 
-         z2 = z2+dz;
 
          // Удаление лишних объектов
 
@@ -283,8 +283,8 @@ public class GameSpace3 : MonoBehaviour {
          GameObject[] enemy_star = GameObject.FindGameObjectsWithTag("enemy_par"); 
 
         // Every enemy template is demoted, then two are picked at random to stay templates for the
-        // next fill; the same one may be picked twice. At least one enemy_rep object must exist,
-        // or the indexing below throws.
+        // next fill; with only one, that one is picked alone. At least one enemy_rep object must
+        // exist, or the indexing below throws.
         for (int i = 0; i < enemy_star.Length; i++) 
           {
             enemy_star[i].tag = "enemy_rep";
@@ -292,7 +292,9 @@ public class GameSpace3 : MonoBehaviour {
       enemy_star = GameObject.FindGameObjectsWithTag("enemy_rep"); 
       enemy_star[Random.Range(0, enemy_star.Length)].tag = "enemy_par";
       enemy_star = GameObject.FindGameObjectsWithTag("enemy_rep"); 
-      enemy_star[Random.Range(0, enemy_star.Length)].tag = "enemy_par";
+      if (enemy_star.Length > 0) {
+         enemy_star[Random.Range(0, enemy_star.Length)].tag = "enemy_par";
+      }
       }  
 
 

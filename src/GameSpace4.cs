@@ -115,9 +115,9 @@ public class GameSpace4 : MonoBehaviour {
 
 		float w = width+50;
 
-		// This second pass runs only in the 0.5 to 0.6 s window after a recentre, and only if
+		// This second pass runs once more than 0.5 s has passed since a recentre, and only once
 		// Time.time is past 1 s. It replays the regions that InitiateObj queued in t1 and t2.
-		if (Time.time - ltime > 0.5f && Time.time - ltime <0.6f && Time.time>1 && ltime>0) { 
+		if (Time.time - ltime > 0.5f && Time.time>1 && ltime>0) { 
 			InitiateObj (0); 
 			InitiateObj (0); 
 			ltime = 0; 
@@ -142,6 +142,7 @@ public class GameSpace4 : MonoBehaviour {
 			}
 			
 			z1 += dz;
+			z2 += dz;
 			
 			if(Mathf.Abs(dz)>Mathf.Abs(dx) && dz<0){
 				InitiateObj(2);
@@ -149,7 +150,6 @@ public class GameSpace4 : MonoBehaviour {
 				InitiateObj(0);
 			}  
 			
-			z2 += dz;
 			
 			Monster = GameObject.FindGameObjectsWithTag("Enemy");
 
@@ -245,15 +245,15 @@ public class GameSpace4 : MonoBehaviour {
 			GameObject[] Mon2 = GameObject.FindGameObjectsWithTag("enemy_par");
 			
 			// Two random templates are marked as enemy_par, so each recentre spawns from a
-			// different pair of fish types. This needs at least two enemy_rep objects, or the
-			// indexing fails on an empty array.
+			// different pair of fish types. This needs at least one enemy_rep object, or the
+			// indexing fails on an empty array; with only one, that one is picked alone.
 			for(int i=0;i<Mon2.Length;i++){ Mon2[i].tag = "enemy_rep"; } //replace 
 			
 			Mon2 = GameObject.FindGameObjectsWithTag("enemy_rep");
 			Mon2[Random.Range(0,Mon2.Length)].tag = "enemy_par";
 
 			Mon2 = GameObject.FindGameObjectsWithTag("enemy_rep");
-			Mon2[Random.Range(0,Mon2.Length)].tag = "enemy_par";
+			if(Mon2.Length>0){ Mon2[Random.Range(0,Mon2.Length)].tag = "enemy_par"; }
 
 		}
 		

@@ -39,6 +39,19 @@ public class GameSpace3Tests : SceneTest {
 		Assert.Single(Tagged("enemy_rep"));
 	}
 
+	[Theory]
+	[InlineData("GameSpace3")]
+	[InlineData("GameSpace4")]
+	public void WithOneFishTemplateARecentreKeepsItAsTheTemplate(string scene) {
+		Open(scene);
+		Object.Destroy(GameObject.Find("fish2"));
+		Object.Destroy(GameObject.Find("fish3"));
+		Run("frames 1");
+		Run("move 90 0 0");
+		Assert.Equal("fish1", Assert.Single(Tagged("enemy_par")).name);
+		Assert.Empty(Tagged("enemy_rep"));
+	}
+
 	[Fact]
 	public void ATileUnderTheDiverBecomesTheCentre() {
 		Open("GameSpace3");
@@ -96,6 +109,15 @@ public class GameSpace4Tests : SceneTest {
 		Run("frames 24");
 		Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("decor"), d => d.transform.position.x > 400);
 		Run("frames 4");
+		Assert.Contains(GameObject.FindGameObjectsWithTag("decor"), d => d.transform.position.x > 400);
+	}
+
+	[Fact]
+	public void ARecentreInTheFirstSecondIsFilledOnceTheSecondHasPassed() {
+		Open("GameSpace4");
+		Run("frames 10");
+		Run("move 60 0 0");
+		Run("frames 50");
 		Assert.Contains(GameObject.FindGameObjectsWithTag("decor"), d => d.transform.position.x > 400);
 	}
 
