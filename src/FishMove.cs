@@ -28,7 +28,7 @@ public class FishMove : MonoBehaviour {
 	void Start () {
 		diver = GameObject.Find ("diver");
 		CalcRadius ();
-		deltatime = 0.4f + 1 / Random.Range (1, 5);
+		deltatime = 0.4f + 1f / Random.Range (1, 5);
 		startmovetime = deltatime * 2f + Time.time;	
 		LastPosition= transform.position;
 	}
@@ -57,7 +57,7 @@ public class FishMove : MonoBehaviour {
 				this.transform.GetChild(0).GetComponent<Animation>().Play("swim");
 			}
 
-			deltatime = 0.4f + 1 / Random.Range (1, 5);
+			deltatime = 0.4f + 1f / Random.Range (1, 5);
 			diver = GameObject.Find ("diver");
 			LastPosition=transform.position;
 			
