@@ -115,9 +115,10 @@ public class GameSpace4 : MonoBehaviour {
 
 		float w = width+50;
 
-		// This second pass runs once more than 0.5 s has passed since a recentre, and only once
-		// Time.time is past 1 s. It replays the regions that InitiateObj queued in t1 and t2.
-		if (Time.time - ltime > 0.5f && Time.time>1 && ltime>0) { 
+		// This second pass runs once more than 0.5 s has passed since a recentre made after the
+		// first 0.1 s, and only once Time.time is past 1 s. It replays the regions that
+		// InitiateObj queued in t1 and t2.
+		if (Time.time - ltime > 0.5f && Time.time>1 && ltime>0.1f) { 
 			InitiateObj (0); 
 			InitiateObj (0); 
 			ltime = 0; 
