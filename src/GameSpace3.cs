@@ -120,7 +120,6 @@ public class GameSpace3 : MonoBehaviour {
             InitiateObj(0);
          }  
 
-
          // Удаление лишних объектов
 
          Monster = GameObject.FindGameObjectsWithTag("Enemy");  

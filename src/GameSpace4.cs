@@ -151,7 +151,6 @@ public class GameSpace4 : MonoBehaviour {
 				InitiateObj(0);
 			}  
 			
-			
 			Monster = GameObject.FindGameObjectsWithTag("Enemy");
 
 			for(int i=0;i<Monster.Length;i++){
