@@ -105,8 +105,6 @@ public class FishMove : MonoBehaviour {
 				MonsterRun ();
 			}
 		}
-		double ua;
-		 
 	}
 	void DeepFind(){
 		float r=20f;
@@ -129,7 +127,6 @@ public class FishMove : MonoBehaviour {
 		this.transform.eulerAngles = new Vector3(0, rot, 0);
 	}
 	void IsPlayerNear(){
-		float tempdeltatime = 0f;
 		CalcRadius ();
 		if (radius > AlertDist && isMonsterRun == 0) {
 

@@ -29,7 +29,6 @@ public class GameSpace3 : MonoBehaviour {
    /// at Plane's height.
    /// </summary>
    void Set(int num){                // Позиционирование и переименование плоскостей
-      GameObject ocean = GameObject.Find("Plane"); 
       h = GameObject.Find("Plane").transform.position.y;
       float x = GameObject.Find("Plane").transform.position.x;
       float z = GameObject.Find("Plane").transform.position.z;

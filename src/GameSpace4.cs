@@ -9,8 +9,6 @@ public class GameSpace4 : MonoBehaviour {
 	GameObject[] Monster;
 
 	void Set(int num){
-		GameObject tmp;
-		tmp = GameObject.Find("Plane");
 		h = GameObject.Find("Plane").transform.position.y;
 		
 		xp0 = GameObject.Find("Plane").transform.position.x;
@@ -154,19 +152,17 @@ public class GameSpace4 : MonoBehaviour {
 			Monster = GameObject.FindGameObjectsWithTag("Enemy");
 
 			for(int i=0;i<Monster.Length;i++){
-				bool dell = false;
 				// This removes fish and decor that fall more than 2*x11 (the window size) behind
 				// the leading x edge.
-				if(!dell && dx>0 && Monster[i].transform.position.x<x2-2*x11) { Destroy(Monster[i]); continue; } 
-				if(!dell && dx<0 && Monster[i].transform.position.x>x1+2*x11) { Destroy(Monster[i]); }
+				if(dx>0 && Monster[i].transform.position.x<x2-2*x11) { Destroy(Monster[i]); continue; } 
+				if(dx<0 && Monster[i].transform.position.x>x1+2*x11) { Destroy(Monster[i]); }
 			}
 			
 			Monster = GameObject.FindGameObjectsWithTag("decor");
 			
 			for(int i=0;i<Monster.Length;i++){
-				bool dell = false;
-				if(!dell && dx>0 && Monster[i].transform.position.x<x2-2*x11) { Destroy(Monster[i]); continue; }
-				if(!dell && dx<0 && Monster[i].transform.position.x>x1+2*x11) { Destroy(Monster[i]); }
+				if(dx>0 && Monster[i].transform.position.x<x2-2*x11) { Destroy(Monster[i]); continue; }
+				if(dx<0 && Monster[i].transform.position.x>x1+2*x11) { Destroy(Monster[i]); }
 			}
 			
 			// This undoes the z1 += dz applied before the x-strip spawn, so the z-strip math
@@ -182,10 +178,8 @@ public class GameSpace4 : MonoBehaviour {
 			}
 
 			if(dx>0){
-				x2 = x2;
 				x1 = x2-2*x11;
 			}else{
-				x1 = x1;
 				x2 = x1+2*x11;
 			}
 
@@ -199,17 +193,15 @@ public class GameSpace4 : MonoBehaviour {
 			Monster = GameObject.FindGameObjectsWithTag("Enemy");
 			
 			for(int i=0;i<Monster.Length;i++){
-				bool dell = false;
-				if(!dell && dz>0 && Monster[i].transform.position.z<z2-2*x11) { Destroy(Monster[i]); continue; } 
-				if(!dell && dz<0 && Monster[i].transform.position.z>z1+2*x11) { Destroy(Monster[i]); }
+				if(dz>0 && Monster[i].transform.position.z<z2-2*x11) { Destroy(Monster[i]); continue; } 
+				if(dz<0 && Monster[i].transform.position.z>z1+2*x11) { Destroy(Monster[i]); }
 			}
 			
 			Monster = GameObject.FindGameObjectsWithTag("decor");
 
 			for(int i=0;i<Monster.Length;i++){
-				bool dell = false;
-				if(!dell && dz>0 && Monster[i].transform.position.z<z2-2*x11) { Destroy(Monster[i]); continue; }
-				if(!dell && dz<0 && Monster[i].transform.position.z>z1+2*x11) { Destroy(Monster[i]); }
+				if(dz>0 && Monster[i].transform.position.z<z2-2*x11) { Destroy(Monster[i]); continue; }
+				if(dz<0 && Monster[i].transform.position.z>z1+2*x11) { Destroy(Monster[i]); }
 			}
 
 			if(dz>0){
