@@ -434,9 +434,9 @@ public class GameSpace4 : MonoBehaviour {
 			if(Time.time<0.1f){Num = Mon.Length;}
 			for(int i=0;i<Num;i++){ 
 				if(num == 2){
-					StandObject2(k, Mon [i], 0.7f, 1.7f, 20);
+					StandObject2(k, Mon [i], 0.7f, 1.7f, step);
 				} else { 
-					StandObject(k, Mon [i], 0.7f, 1.7f, 20); 
+					StandObject(k, Mon [i], 0.7f, 1.7f, step); 
 				}
 			} 
 			inty = 0;
@@ -445,9 +445,9 @@ public class GameSpace4 : MonoBehaviour {
 			if(Time.time<0.1f){Num = Mon1.Length;}
 			for(int i=0;i<Num;i++){
 				if(num == 2){
-					StandObject2 (s, Mon1 [i], 1f, 2f, 20); 
+					StandObject2 (s, Mon1 [i], 1f, 2f, step); 
 				} else {
-					StandObject (s, Mon1 [i], 1f, 2f, 20);
+					StandObject (s, Mon1 [i], 1f, 2f, step);
 				}
 			}
 		} else {
@@ -468,9 +468,9 @@ public class GameSpace4 : MonoBehaviour {
 			GameObject[] Mon = GameObject.FindGameObjectsWithTag ("enemy_par");
 			for(int i=0;i<Mon.Length;i++){ 
 				if(num == 2){
-					StandObject2(k, Mon [i], 0.7f, 1.7f, 20);
+					StandObject2(k, Mon [i], 0.7f, 1.7f, step);
 				} else { 
-					StandObject(k, Mon [i], 0.7f, 1.7f, 20); 
+					StandObject(k, Mon [i], 0.7f, 1.7f, step); 
 				}
 			} 
 			inty = 0;
@@ -478,9 +478,9 @@ public class GameSpace4 : MonoBehaviour {
 			GameObject[] Mon1 = GameObject.FindGameObjectsWithTag ("dec_par"); 
 			for(int i=0;i<Mon1.Length;i++){
 				if(num == 2){
-					StandObject2 (s, Mon1 [i], 1f, 2f, 20); 
+					StandObject2 (s, Mon1 [i], 1f, 2f, step); 
 				} else {
-					StandObject (s, Mon1 [i], 1f, 2f, 20);
+					StandObject (s, Mon1 [i], 1f, 2f, step);
 				}
 			}
 
