@@ -321,9 +321,7 @@ void StandObject(int numline, GameObject obj, float minscale, float maxscale, fl
       GameObject temp; float size;
       // n is the number of grid cells in a 2*x11 square, e.g. (500/20)^2 = 625, so each cell
       // succeeds with about (numline+1)/n odds, and t caps the count at numline.
-      float numer = 2*x11 / dxx;
-      float denom = 2*x11 / dxx;
-      float n = numer * denom; // количество объектов на зоне* коэффициент разреженности k
+      float n = (2*x11 / dxx) * (2*x11 / dxx); // количество объектов на зоне* коэффициент разреженности k
       if (startset == true) { 
          // Integer division: numline 2 becomes 0 and n becomes -5 + 625/5 = 120.
          numline = numline / progr; 
@@ -430,9 +428,7 @@ void GetHeight(float x, float z) {
 void StandObject2(int numline, GameObject obj, float minscale, float maxscale, float dxx)
 {
    int t = 0; Quaternion rot  = Quaternion.identity; GameObject temp; float size;
-   float numer = 2*x11 / dxx; 
-   float denom = 2*x11 / dxx;	
-   float n = numer * denom; // количество объектов на зоне* коэффициент разреженности k
+   float n = (2*x11 / dxx) * (2*x11 / dxx); // количество объектов на зоне* коэффициент разреженности k
    if (startset == true) { 
       numline = numline / progr; 
       n = - progr + n / progr;

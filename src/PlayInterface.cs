@@ -46,7 +46,7 @@ public class PlayInterface : MonoBehaviour {
 	private void IcoHookPos(string IcoName){
 		GameObject.Find(IcoName).GetComponent<GUITexture>().transform.position = new Vector3(
 			(float)( 1d - (2d * w / Screen.width)),
-			(float)( 1d - (double)h / (double)Screen.height),
+			(float)( 1d - (double)h / Screen.height),
 			GameObject.Find(IcoName).GetComponent<GUITexture>().transform.position.z
 			);
 	}
